@@ -35,7 +35,7 @@ public static class Program {
 		string[] words = line.Trim ().Split (' ');
 		GameObject target = words.Length > 1 ? Find (words[1]) : null;
 		bool usable = target != null && target.activeInHierarchy;
-		if (target == null && "click down up slide".Split (' ').Contains (words[0])) Console.WriteLine ("nothing is named " + words[1]);
+		if (target == null && "click down up slide".Split (' ').Contains (words[0])) Console.WriteLine ("nothing is named " + words.ElementAtOrDefault (1));
 		else if (words[0] == "click") {
 			EventSystem.current.currentSelectedGameObject = target;
 			Button button = target.GetComponent<Button> ();
@@ -95,7 +95,53 @@ public static class Program {
 			selection.unlockLevel = new Sprite { name = "unlockLevel" };
 			selection.buttons = Enumerable.Range (1, 9).Select (n => Btn ("btn" + n, selection.LevelButtonClicked)).ToArray ();
 			foreach (Button button in selection.buttons) button.image.sprite = selection.unlockLevel;
+		} else if (scene == "Loading") Add<LoadingScript> ("Loading");
+		else if (scene.StartsWith ("Level ")) BuildLevel ();
+	}
+
+	/// <summary>The train, tagged Main Player, runs along -z; the two station planks lie ahead of it, a
+	/// block length apart, and the road generator lays them again ahead.</summary>
+	static void BuildLevel () {
+		GameObject train = Obj ("Train");
+		train.tag = "Main Player";
+		Box (train, 4, 4, 10, false);
+		TrainController controller = train.AddComponent<TrainController> ();
+		controller.speed = 100;
+		Slider throttle = Add<Slider> ("raceSlider");
+		throttle.onValueChanged.AddListener (value => controller.ChangeSliders ());
+		ups["raceSlider"] = controller.SliderUp;
+		Add<Slider> ("brakeSlider").onValueChanged.AddListener (controller.BrakeSliderChange);
+		AudioSource horn = Add<AudioSource> ("horn");
+		Btn ("btnHorn", () => controller.TrainHorn (horn));
+		Btn ("btnWiper", controller.PlayWiper);
+		Button door = Btn ("btnOpenCloseDoor", null);
+		foreach (string name in "txtSliderValue txtTotalCoveredDistance txtLevelName countDownTime txtTargetCoveredStations txtCoveredStations txtEarnedCoins txtStatioNumber txtNextStaitonDistance txtNextStation txtPassedStation txtWarning txtOpenCloseDoor".Split (' ')) Add<Text> (name);
+		Obj ("startingPoint");
+		Add<Animation> ("anim1");
+		Add<Animation> ("anim2");
+		GameObject completed = Dialog ("completedDialog"), failed = Dialog ("failedDialog");
+		Dialog ("PauseDialog");
+		Btn ("btnNext", controller.NextLevel, completed);
+		Btn ("btnBack", controller.Back, completed);
+		Btn ("btnReplay", controller.Replay, completed);
+		Btn ("btnFailedBack", controller.Back, failed);
+		Btn ("btnFailedReplay", controller.Replay, failed);
+		Wire (controller);
+		// Plank 2 is laid first, so while both are on, plank 1 updates last and its distance shows.
+		GameObject second = Obj ("destinationPlank2", z: -500);
+		GameObject[] planks = { Obj ("destinationPlank1", z: -250), second };
+		foreach (GameObject plank in planks) {
+			Box (plank, 10, 10, 40, true);
+			DestinationPointScript station = plank.AddComponent<DestinationPointScript> ();
+			station.sliderRace = throttle;
+			station.stationOne = planks[0];
+			station.stationTwo = planks[1];
+			door.onClick.AddListener (station.OpenCloseDoor);
+			Wire (station);
 		}
+		RoadGenerator road = Add<RoadGenerator> ("RoadGenerator");
+		road.roadBlocks = planks;
+		road.blockLength = 250;
 	}
 
 	static GameObject Obj (string name, float x = 0, float y = 0, float z = 0, GameObject parent = null) {
@@ -112,6 +158,18 @@ public static class Program {
 		button.gameObject.AddComponent<Image> ();
 		button.onClick.AddListener (click);
 		return button;
+	}
+
+	static void Box (GameObject o, float x, float y, float z, bool trigger) {
+		Collider box = o.AddComponent<Collider> ();
+		box.size = new Vector3 (x, y, z);
+		box.isTrigger = trigger;
+	}
+
+	static GameObject Dialog (string name) {
+		GameObject dialog = Obj (name);
+		dialog.SetActive (false);
+		return dialog;
 	}
 
 	/// <summary>Fills each public field that is still empty from the scene object of its name, as the Inspector does.</summary>

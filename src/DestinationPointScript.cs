@@ -70,6 +70,7 @@ public class DestinationPointScript : MonoBehaviour {
 	void Start () {
 		// Time.timeScale is global and survives scene loads, so it is put back to normal here.
 		Time.timeScale = 1;
+		GlobalVariables.coveredStation = 0;
 
 		player = GameObject.FindGameObjectWithTag ("Main Player");
 		btnOpenCloseDoor.interactable = false; //disable the openclose button
@@ -201,6 +202,7 @@ public class DestinationPointScript : MonoBehaviour {
 		}
 		// Reset so the next stop waits the full 3 seconds again.
 		timeCounter = 3; //again set to 3. it due to player after trigger exit again stay
+		playerStayed = false;
 		// The two planks take turns: leaving one turns the other on. This depends on the exact
 		// object names.
 		if (currentGameObjectName == "destinationPlank2") {

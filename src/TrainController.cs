@@ -110,7 +110,7 @@ public class TrainController : MonoBehaviour {
 		int levelCount= PlayerPrefs.GetInt("level",1);
 		
 		
-		Application.LoadLevel("Level 1");
+		Application.LoadLevel("Level " + levelCount);
 
 	}
 	

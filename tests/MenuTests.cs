@@ -32,7 +32,7 @@ public class MenuTests : GameTest {
 		Assert.Equal ("LevelSelection", Scene);
 		Play ("click btn4");
 		Assert.Equal (4, PlayerPrefs.GetInt ("level"));
-		Assert.Equal (2, Application.loadedLevel);
+		Assert.Equal ("Level 4", Scene);
 
 		Program.Start ("LevelSelection");
 		Play ("key Escape");
