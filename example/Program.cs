@@ -97,6 +97,53 @@ public static class Program {
 			foreach (Button button in selection.buttons) button.image.sprite = selection.unlockLevel;
 		} else if (scene == "Loading") Add<LoadingScript> ("Loading");
 		else if (scene.StartsWith ("Level ")) BuildLevel ();
+		else if (scene == "Sea") BuildSea ();
+	}
+
+	/// <summary>The car, named Player, starts above the water; one stone point lies ahead of it and one
+	/// behind; the stone and the scenery are prefabs.</summary>
+	static void BuildSea () {
+		GameObject gui = Obj ("gameGUI"), car = Obj ("Player", y: 8);
+		Box (car, 2, 2, 4, false);
+		GameController game = Add<AudioSource> ("GameController").gameObject.AddComponent<GameController> ();
+		game.car = game.player = car;
+		foreach (string name in "farwardParticle upParticle downParticle rigthParticle leftParticle".Split (' ')) Hidden (name);
+		game.tires = Enumerable.Range (1, 4).Select (n => Obj ("tire" + n).transform).ToArray ();
+		game.fishes = Enumerable.Range (1, 5).Select (n => Hidden ("fish" + n)).ToArray ();
+		game.seaPrefeb = new[] { Prefab ("seaweed"), Prefab ("coral") };
+		game.stonePoints = new[] { Obj ("stonePointFront", z: 100), Obj ("stonePointBack", z: -100) };
+		Obj ("fpsObj");
+		game.stoneObj = Prefab ("Stone");
+		Box (game.stoneObj, 4, 4, 4, true);
+		game.stoneObj.AddComponent<StoneScript> ();
+		Add<Image> ("soundImage");
+		game.soundOn = new Sprite { name = "soundOn" };
+		game.soundOff = new Sprite { name = "soundOff" };
+		game.buttonClick = new AudioClip { name = "buttonClick" };
+		game.boostLoop = new AudioClip { name = "boostLoop" };
+		Held ("btnForward", game.farwadBtnScriptDown, game.farwadBtnScriptUp, gui);
+		Held ("btnBack", game.backBtnScriptDown, game.backBtnScriptUp, gui);
+		Held ("btnLeft", game.leftBtnScriptDown, game.leftBtnScriptUp, gui);
+		Held ("btnRight", game.rightBtnScriptDown, game.rigthBtnScriptUp, gui);
+		Held ("btnUp", game.upBtnScriptDown, game.upBtnScriptUp, gui);
+		Held ("btnDown", game.downBtnScriptDown, game.downBtnScriptUp, gui);
+		Btn ("btnPause", game.pauseBtnScript, gui);
+		Btn ("btnSound", game.soundBtnScript, gui);
+		GameObject pause = Hidden ("pauseDialog"), failed = Hidden ("failedDialog");
+		Hidden ("compDialog");
+		Btn ("btnResume", game.resumeBtnScript, pause);
+		Btn ("btnReplay", game.replayBtnScript, pause);
+		Btn ("btnHome", game.homeBtnScript, pause);
+		Btn ("btnFailedReplay", game.replayBtnScript, failed);
+		Btn ("btnFailedHome", game.homeBtnScript, failed);
+		Wire (game);
+		GameObject water = Obj ("water", y: 5);
+		Box (water, 1000, 1, 1000, true);
+		water.AddComponent<AudioSource> ();
+		SplashSound splash = water.AddComponent<SplashSound> ();
+		splash.car = car;
+		splash.splashParticle = Obj ("splashParticle", 3, 5, 2);
+		Add<Text> ("countDownTime").gameObject.AddComponent<CountDownTimer> ().failedDialog = failed;
 	}
 
 	/// <summary>The train, tagged Main Player, runs along -z; the two station planks lie ahead of it, a
@@ -119,8 +166,8 @@ public static class Program {
 		Obj ("startingPoint");
 		Add<Animation> ("anim1");
 		Add<Animation> ("anim2");
-		GameObject completed = Dialog ("completedDialog"), failed = Dialog ("failedDialog");
-		Dialog ("PauseDialog");
+		GameObject completed = Hidden ("completedDialog"), failed = Hidden ("failedDialog");
+		Hidden ("PauseDialog");
 		Btn ("btnNext", controller.NextLevel, completed);
 		Btn ("btnBack", controller.Back, completed);
 		Btn ("btnReplay", controller.Replay, completed);
@@ -166,10 +213,23 @@ public static class Program {
 		box.isTrigger = trigger;
 	}
 
-	static GameObject Dialog (string name) {
-		GameObject dialog = Obj (name);
-		dialog.SetActive (false);
-		return dialog;
+	static GameObject Hidden (string name) {
+		GameObject hidden = Obj (name);
+		hidden.SetActive (false);
+		return hidden;
+	}
+
+	/// <summary>A prefab lives outside the scene; only its copies take part.</summary>
+	static GameObject Prefab (string name) {
+		GameObject prefab = Obj (name);
+		Engine.objects.Remove (prefab);
+		return prefab;
+	}
+
+	static void Held (string name, Action down, Action up, GameObject parent) {
+		Btn (name, null, parent);
+		downs[name] = down;
+		ups[name] = up;
 	}
 
 	/// <summary>Fills each public field that is still empty from the scene object of its name, as the Inspector does.</summary>
