@@ -202,15 +202,10 @@ namespace UnityEngine {
 			foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour> ().ToList ()) Send (behaviour, message, argument);
 		}
 
-		/// <summary>Calls the method of that name, private or public, as Unity's messages do; an
-		/// exception in it is logged and the frame goes on.</summary>
+		/// <summary>Calls the method of that name, private or public, as Unity's messages do.</summary>
 		internal static void Send (MonoBehaviour target, string message, params object[] arguments) {
 			MethodInfo method = target.GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			try {
-				method?.Invoke (target, method.GetParameters ().Length == 0 ? null : arguments);
-			} catch (TargetInvocationException e) {
-				Debug.Log (e.InnerException);
-			}
+			method?.Invoke (target, method.GetParameters ().Length == 0 ? null : arguments);
 		}
 	}
 }
