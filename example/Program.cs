@@ -156,6 +156,7 @@ public static class Program {
 		controller.speed = 100;
 		Slider throttle = Add<Slider> ("raceSlider");
 		throttle.onValueChanged.AddListener (value => controller.ChangeSliders ());
+		downs["raceSlider"] = controller.SliderDown;
 		ups["raceSlider"] = controller.SliderUp;
 		Add<Slider> ("brakeSlider").onValueChanged.AddListener (controller.BrakeSliderChange);
 		AudioSource horn = Add<AudioSource> ("horn");

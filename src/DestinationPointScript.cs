@@ -87,6 +87,8 @@ public class DestinationPointScript : MonoBehaviour {
 	}
 
 	void CountDownTimerMethod() {
+		if (completedDialog.activeSelf)
+			return;   // the countdown stops once the level is completed
 		sec -= Time.deltaTime;
 		if (sec > 59) {
 			min = (sec / 60);

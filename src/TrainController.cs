@@ -83,6 +83,9 @@ public class TrainController : MonoBehaviour {
 		sliderUp=true;
 		Debug.Log ("Slider Up");
 	}
+	public void SliderDown(){
+		sliderUp=false;
+	}
 	public void TrainHorn(AudioSource trainHorn){
 
 	

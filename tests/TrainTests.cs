@@ -39,6 +39,8 @@ public class TrainTests : GameTest {
 		Assert.False (Obj ("txtPassedStation").activeSelf);
 		Play ("up raceSlider", "wait 0.02");
 		Assert.Equal ("Slider Value 0.992", Text ("txtSliderValue"));
+		Play ("down raceSlider", "slide raceSlider 1", "wait 0.1");
+		Assert.Equal ("Slider Value 1", Text ("txtSliderValue"));
 		Play ("wait 0.5");
 		Assert.True (Obj ("txtPassedStation").activeSelf);
 
@@ -94,6 +96,10 @@ public class TrainTests : GameTest {
 		Assert.True (Obj ("completedDialog").activeSelf);
 		Assert.Equal (1, PlayerPrefs.GetInt ("level1Cleared"));
 		Assert.Equal (1, Ads);
+		string time = Text ("countDownTime");
+		Play ("slide raceSlider 0", "wait 180");
+		Assert.Equal (time, Text ("countDownTime"));
+		Assert.False (Obj ("failedDialog").activeSelf);
 
 		Play ("click btnNext");
 		Assert.Equal ("Level 2", Scene);
