@@ -21,7 +21,7 @@ public class SplashSound : MonoBehaviour {
 
 
 			gameObject.GetComponent<AudioSource>().Play();
-			GameObject clone= Instantiate(splashParticle, new Vector3(xPosDiff+other.transform.position.x,splashParticle.transform.position.y,zPosDiff+other.transform.position.z), Quaternion.identity)as GameObject;
+			GameObject clone= Instantiate(splashParticle, new Vector3(xPosDiff+other.transform.position.x,splashParticle.transform.position.y,zPosDiff+other.transform.position.z), Quaternion.identity);
 			Destroy(clone,3.0f);
 		}
 	}
