@@ -27,8 +27,7 @@ public class CountDownTimer : MonoBehaviour {
 		sec -= Time.deltaTime;
 		if(sec > 59){
 			min = (sec / 60);
-			float tmp = sec % 60;
-			countDownTime.text = (int)min + ":" + (int)tmp; 
+			countDownTime.text = (int)min + ":" + (int)(sec % 60); 
 		}else if(sec > 0){
 			countDownTime.text = "00:" + (int)sec; 
 		}

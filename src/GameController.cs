@@ -184,8 +184,7 @@ public class GameController : MonoBehaviour {
             }
             if (car.transform.localPosition.y < 47f)
             {
-                Vector3 vec = Vector3.up * moveSpeed * Time.deltaTime;
-                car.transform.Translate(vec);
+                car.transform.Translate(Vector3.up * moveSpeed * Time.deltaTime);
             }
             else
             {
