@@ -58,7 +58,7 @@ public class GameController : MonoBehaviour {
     {
         audio = GetComponent<AudioSource>();
 
-        waitForSeaHardle();
+        startSpawning();
 
         // PlayerPrefs.GetInt returns 0 for a missing key, so a first launch starts muted.
         if (PlayerPrefs.GetInt("sound").Equals(1))
@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour {
 
 
 
-    void waitForSeaHardle()
+    void startSpawning()
     {
 
         // First stone at 8 s and then every 12 s, fish at 2 s and then every 1 s, scenery at 5 s
